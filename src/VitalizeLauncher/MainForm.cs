@@ -818,11 +818,7 @@ namespace VitalizeLauncher
  
                 if (!success)  return;
                 
-                string savePath = Path.Combine(Path.GetDirectoryName(Url), Path.GetFileNameWithoutExtension(Url)) + "{0}.png";
-                if (savePath.StartsWith(@"file:\"))
-                {
-                    savePath = savePath.Substring(6);
-                }
+                string savePath = Path.Combine(Path.GetDirectoryName(new Uri(Url).LocalPath), Path.GetFileNameWithoutExtension(Url)) + "{0}.png";
                 // The newest shot is always saved unnumbered. An existing unnumbered shot is moved
                 // to the first free numbered name counting from " 002": with Foo.png and Foo
                 // 002.png present, the old Foo.png becomes Foo 003.png.
