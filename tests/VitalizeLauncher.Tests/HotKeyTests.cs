@@ -18,6 +18,7 @@ namespace VitalizeLauncher.Tests
             {
                 form.Show();
                 form.Url = games[1];
+                // Xvfb runs no window manager to activate the window, so the test raises Activated.
                 typeof(Form).GetMethod("OnActivated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { EventArgs.Empty });
                 Ui.Run("xdotool", $"windowfocus --sync {form.Handle}");
 
