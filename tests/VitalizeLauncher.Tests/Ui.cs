@@ -63,7 +63,11 @@ namespace VitalizeLauncher.Tests
             return Directory.GetFiles(folder, "*.ccn");
         }
 
-        public static string Title(string game) => Path.GetFileNameWithoutExtension(game).Substring(0, 1).ToUpper() + Path.GetFileNameWithoutExtension(game).Substring(1) + " Game";
+        public static string Title(string game)
+        {
+            string name = Path.GetFileNameWithoutExtension(game);
+            return char.ToUpper(name[0]) + name.Substring(1) + " Game";
+        }
 
         public static void Run(string file, string arguments)
         {
