@@ -818,7 +818,7 @@ namespace VitalizeLauncher
  
                 if (!success)  return;
                 
-                string savePath = Path.Combine(Path.GetDirectoryName(new Uri(Url).LocalPath), Path.GetFileNameWithoutExtension(Url)) + "{0}.png";
+                string savePath = Path.Combine(Path.GetDirectoryName(new Uri(Url).LocalPath), Path.GetFileNameWithoutExtension(Url)).Replace("{", "{{").Replace("}", "}}") + "{0}.png";
                 // The newest shot is always saved unnumbered. An existing unnumbered shot is moved
                 // to the first free numbered name counting from " 002": with Foo.png and Foo
                 // 002.png present, the old Foo.png becomes Foo 003.png.
@@ -931,12 +931,21 @@ namespace VitalizeLauncher
             if (gameExists)
             {
                 long length = -1;
-                // An existing copy is reused when the reported length is unknown (-1) or equals
-                // the local file's length; otherwise it is downloaded again.
-                HttpWebResponse response = (HttpWebResponse) WebRequest.Create(DownloadUrl).GetResponse();
-                if (response.StatusCode == HttpStatusCode.OK)
+                // An existing copy is reused when the reported length is unknown (-1), including
+                // when the server can't be reached or answers with an error, or equals the local
+                // file's length; otherwise it is downloaded again.
+                try
                 {
-                    length = response.ContentLength;
+                    using (HttpWebResponse response = (HttpWebResponse) WebRequest.Create(DownloadUrl).GetResponse())
+                    {
+                        if (response.StatusCode == HttpStatusCode.OK)
+                        {
+                            length = response.ContentLength;
+                        }
+                    }
+                }
+                catch (WebException)
+                {
                 }
                 FileInfo fi = new FileInfo(fullPath);
                 if (length == -1 || length == fi.Length)

@@ -69,6 +69,20 @@ namespace VitalizeLauncher.Tests
         }
 
         [Fact]
+        public void ErrorAnswerOpensExistingCopy()
+        {
+            string copy = Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "Games", "gone.ccn");
+            Directory.CreateDirectory(Path.GetDirectoryName(copy));
+            File.WriteAllBytes(copy, _game);
+            using (var form = new MainForm { DownloadUrl = $"http://127.0.0.1:{_port}/dir/gone.ccn" })
+            {
+                form.Show();
+                Assert.Equal(new Uri(copy).ToString(), form.Url);
+                Assert.Equal("Space", form.Text);
+            }
+        }
+
+        [Fact]
         public void FailedDownloadLeavesNoFile()
         {
             string path = Path.Combine(Ui.TempFolder(), "missing.ccn");
