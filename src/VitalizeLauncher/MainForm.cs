@@ -2,11 +2,9 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using System.Net;
-using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Linq;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -52,14 +50,12 @@ namespace VitalizeLauncher
         private int _width = -1;
         private int _height = -1;
 
-        private int tries;
         private int retries;
         
         public MainForm()
         {
             CheckForIllegalCrossThreadCalls = false;
             Icon = VitalizeLauncher.Properties.Resources.VitalizeIcon;
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(MainForm));
             InitializeComponent();
             
             registerFileMenuItem1.Enabled = !CheckFileAssociation();
