@@ -278,7 +278,7 @@ namespace VitalizeLauncher
         
         #endregion
 
-        #region protocol
+        #region page
         /// <summary>
         /// Builds the host page from a string. openUrl empties the container on every call, so each
         /// reset creates a new plugin instance instead of reusing the old one.
@@ -491,7 +491,7 @@ namespace VitalizeLauncher
             }
         }
 
-        #region 'Hide Title'
+        #region 'Allow Resize'
 
         /// <summary>
         /// Sizable while the game size is not fixed; FixedSingle once a width, height or game
@@ -507,7 +507,7 @@ namespace VitalizeLauncher
         
         #endregion
         
-        #region overrides
+        #region settings
         public string Query { get; internal set; }
         public DownloadForm DownloadForm { get; internal set; }
 
@@ -865,7 +865,7 @@ namespace VitalizeLauncher
 
         #endregion
 
-        #region max page
+        #region navigation
 
         private void NextGame()
         {
